@@ -1,5 +1,5 @@
 using UnityEngine;
-using Helper;
+using static Helper;
 
 public class AIState:MonoBehaviour
 {

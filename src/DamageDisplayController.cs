@@ -14,7 +14,7 @@ public class DamageDisplayController : MonoBehaviour
     {
     }
 
-    public static void CreateDamageText(string text, Transform location, Color damageColor, bool OneHitKO)
+    public static void CreateDamageText(string text, Transform location, Color damageColor, bool OneHitKO = false)
     {
         // Loaded on every call. The prefab must sit at Resources/Prefabs/DamageHolder.
         DamageDisplayPrefab = Resources.Load<DamageDisplay>("Prefabs/DamageHolder");

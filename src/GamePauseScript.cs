@@ -11,7 +11,7 @@ public class GamePauseScript : MonoBehaviour{
     public AudioSource mainBGM;
     public AudioSource pauseSFX;
 
-    private Player RewiredControl;
+    private Rewired.Player RewiredControl;
 
     public bool inGameOver;
 

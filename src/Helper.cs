@@ -44,7 +44,8 @@ public class Helper
         Range,
         Air,
         Landing,
-        Loadout
+        Loadout,
+        Light
     }
 
     public enum DamageType

@@ -1,4 +1,4 @@
-using Helper;
+using static Helper;
 using Managers;
 using UnityEngine;
 
@@ -41,6 +41,8 @@ public class LoadPlayer : MonoBehaviour {
         Player playerInfo = SpawnedObject.GetComponent<Player>();
         // Links the new player to the given Rewired player slot.
         playerInfo.PlayerId = RewiredPlayerID;
+        PlayerUI.myPlayer = playerInfo;
+        PlayerUI.Initialize();
         return playerInfo;
     }
 

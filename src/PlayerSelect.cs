@@ -87,7 +87,7 @@ public class PlayerSelect : MonoBehaviour
         }
      }
 
-    private Player FindPlayerJoystick(Joystick joystick) {
+    private Rewired.Player FindPlayerJoystick(Joystick joystick) {
         var players = ReInput.players.Players;
         for (int i = 0; i < players.Count; i++) {
             // Only a player's first joystick is matched.
@@ -98,7 +98,7 @@ public class PlayerSelect : MonoBehaviour
         return null;
     }
 
-    private Player FindPlayerKeyboard(Keyboard keyboard) {
+    private Rewired.Player FindPlayerKeyboard(Keyboard keyboard) {
         var players = ReInput.players.Players;
         for (int i = 0; i < players.Count; i++) {
             if (players[i].controllers.Keyboard.id == keyboard.id) {

@@ -8,7 +8,7 @@ public class StartSceneScript : MonoBehaviour{
 
     public Animator startUIAnim;
 
-    private Player RewiredControl;
+    private Rewired.Player RewiredControl;
 
     public GameObject MainMenuUI;
     public GameObject TitleObjects;
