@@ -182,6 +182,8 @@ public class Player : ActorCore
 
     public void PlayerRespawn()
     {
+        // Active first, so the idle and jump clips below can play.
+        this.gameObject.SetActive(true);
         Health = MaxHealth;
         this.gameObject.GetComponent<MeshRenderer>().enabled = false;
         this.gameObject.GetComponent<BoxCollider>().enabled = true;
@@ -198,7 +200,6 @@ public class Player : ActorCore
         this.gameObject.transform.position = new Vector3(this.gameObject.transform.position.x, 2, this.gameObject.transform.position.z);
         PlayerIsAirborn = true;
         this.AnimatorComponent.Play(JumpAnimation.name);
-        this.gameObject.SetActive(true);
         // Gives 0.8 s of protection after respawn; this coroutine only clears the flag, it never
         // sets it.
         StartCoroutine(InvulnerabilityFrames(0.8f));
@@ -587,6 +588,8 @@ public class Player : ActorCore
         if (!PlayerIsAirborn)
         {
             Jump();
+            // A jump from a walk keeps the movement state, which must not play the walk clip over the jump.
+            movementState.CanAnimate = false;
         }
     }
     private void ProcessMovementInputs()

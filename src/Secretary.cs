@@ -33,11 +33,11 @@ public class Secretary : NPCReactHandler
 
     internal override void OnTriggerEnter(Collider other)
     {
-        base.OnTriggerEnter(other);
         if(other.gameObject.layer == LayerMask.NameToLayer("PlayerAttackColliders"))
         {
             // A player facing left hit from the right side.
             HitOnRightSide = !other.gameObject.GetComponentInParent<Player>().LookingRight;
         }
+        base.OnTriggerEnter(other);
     }
 }

@@ -1,13 +1,16 @@
-using UnityEngine;
-
 namespace Example
 {
     public static partial class Scenes
     {
-        // TEMPORARY: Level 1 is built by the level issues.
+        /// <summary>
+        /// Level 1, left to right along x: the spawners at 0, props from 10, the encounter at 30,
+        /// the mini-boss at 80, the Boss1Trigger walk at 100 and the true boss at 120.
+        /// </summary>
         private static void Level1()
         {
-            MainCamera(Build.Sound("level_1_theme", 120f));
+            Level1Stage();
+            Level1Enemies();
+            Level1Bosses();
         }
     }
 }

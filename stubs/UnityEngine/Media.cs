@@ -87,10 +87,12 @@ namespace UnityEngine
             {
                 return;
             }
+            // Play on a paused source resumes it where it stopped, as the engine's UnPause notes.
+            bool resume = Playing && Paused;
             Playing = true;
             Paused = false;
-            Position = 0f;
-            Engine.Log("[audio] " + name + " plays " + Clip.name);
+            Position = resume ? Position : 0f;
+            Engine.Log("[audio] " + name + (resume ? " resumes " : " plays ") + Clip.name);
         }
 
         public void PlayOneShot(AudioClip clip)
