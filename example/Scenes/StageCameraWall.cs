@@ -13,7 +13,7 @@ namespace Example
         private void FixedUpdate()
         {
             Collider wall = GetComponent<Collider>();
-            float outward = Mathf.Sign(transform.localPosition.x);
+            float outward = transform.localPosition.x < 0f ? -1f : 1f;
             int playerLayer = LayerMask.NameToLayer("Player");
             foreach (Collider other in FindObjectsOfType<Collider>())
             {
