@@ -82,7 +82,6 @@ namespace Example
             {
                 GameObject go = Build.Obj(wall.Item1, camera.transform, null, "CameraBoundary").At(wall.Item2, 0f, 10f);
                 go.Box(1f, 20f, 12f);
-                go.AddComponent<StageCameraWall>();
             }
             return music;
         }

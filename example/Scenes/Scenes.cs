@@ -17,6 +17,13 @@ namespace Example
             Engine.RegisterScene(5, "Level 1", Level1);
             Engine.RegisterScene(6, "Level Clear", LevelClear);
             Engine.RegisterScene(7, "Credits", Credits);
+
+            // The layer collision matrix: the camera walls stop players only.
+            int cameraBoundary = LayerMask.NameToLayer("CameraBoundary");
+            for (int layer = 0; layer < 32; layer++)
+            {
+                Physics.IgnoreLayerCollision(cameraBoundary, layer, layer != LayerMask.NameToLayer("Player"));
+            }
         }
 
         private static AudioSource MainCamera(AudioClip pMusic)

@@ -50,6 +50,7 @@ namespace UnityEngine
         private const int DefaultRaycastLayers = ~(1 << 2);
 
         private static readonly HashSet<(Collider, Collider)> Ignored = new HashSet<(Collider, Collider)>(new PairComparer());
+        private static readonly HashSet<(int, int)> IgnoredLayers = new HashSet<(int, int)>();
         private static HashSet<(Collider, Collider)> Contacts = new HashSet<(Collider, Collider)>(new PairComparer());
 
         public static Vector3 gravity { get; set; } = new Vector3(0f, -9.81f, 0f);
@@ -64,6 +65,29 @@ namespace UnityEngine
             {
                 Ignored.Remove((collider1, collider2));
             }
+        }
+
+        /// <summary>
+        /// The project's layer collision matrix: colliders on these two layers neither touch nor
+        /// send contact messages.
+        /// </summary>
+        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
+        {
+            (int, int) pair = layer1 < layer2 ? (layer1, layer2) : (layer2, layer1);
+            if (ignore)
+            {
+                IgnoredLayers.Add(pair);
+            }
+            else
+            {
+                IgnoredLayers.Remove(pair);
+            }
+        }
+
+        private static bool Ignores(Collider a, Collider b)
+        {
+            int layerA = a.gameObject.layer, layerB = b.gameObject.layer;
+            return Ignored.Contains((a, b)) || IgnoredLayers.Contains(layerA < layerB ? (layerA, layerB) : (layerB, layerA));
         }
 
         /// <summary>
@@ -191,7 +215,7 @@ namespace UnityEngine
                 }
                 foreach (Entry other in entries)
                 {
-                    if (other.Collider.isTrigger || ReferenceEquals(other.Body, body) || Ignored.Contains((own.Collider, other.Collider)))
+                    if (other.Collider.isTrigger || ReferenceEquals(other.Body, body) || Ignores(own.Collider, other.Collider))
                     {
                         continue;
                     }
@@ -247,7 +271,7 @@ namespace UnityEngine
                     {
                         continue;
                     }
-                    if (Ignored.Contains((a.Collider, b.Collider)) || !Touching(a.Collider.bounds, b.Collider.bounds))
+                    if (Ignores(a.Collider, b.Collider) || !Touching(a.Collider.bounds, b.Collider.bounds))
                     {
                         continue;
                     }
