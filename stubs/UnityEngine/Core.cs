@@ -50,16 +50,6 @@ namespace UnityEngine
         {
             Engine.Log(message?.ToString() ?? "Null");
         }
-
-        public static void LogWarning(object message)
-        {
-            Engine.Log(message?.ToString() ?? "Null");
-        }
-
-        public static void LogError(object message)
-        {
-            Engine.Log(message?.ToString() ?? "Null");
-        }
     }
 
     public static class Application
@@ -104,12 +94,6 @@ namespace UnityEngine
                 Layers = ReadLayers();
             }
             return Array.IndexOf(Layers, layerName);
-        }
-
-        public static string LayerToName(int layer)
-        {
-            NameToLayer("");
-            return layer >= 0 && layer < Layers.Length ? Layers[layer] : "";
         }
 
         private static string[] ReadLayers()
@@ -191,19 +175,6 @@ namespace UnityEngine.SceneManagement
         public static void LoadScene(int sceneBuildIndex)
         {
             Engine.RequestLoad(sceneBuildIndex);
-        }
-
-        public static void LoadScene(string sceneName)
-        {
-            for (int i = 0; i < Engine.SceneCount; i++)
-            {
-                if (Engine.SceneName(i) == sceneName)
-                {
-                    Engine.RequestLoad(i);
-                    return;
-                }
-            }
-            throw new ArgumentException("Scene '" + sceneName + "' is not in the build");
         }
 
         internal static void RaiseSceneLoaded(int index)

@@ -434,11 +434,6 @@ namespace UnityEngine
             Invokes.Add(new Scheduled { Owner = owner, Method = method, Time = Time.time + time, Repeat = repeat });
         }
 
-        internal static void CancelInvokes(MonoBehaviour owner)
-        {
-            Invokes.RemoveAll(i => i.Owner == (object)owner);
-        }
-
         private static void RunInvokes()
         {
             Invokes.RemoveAll(i => i.Owner.IsDestroyed);
