@@ -32,6 +32,12 @@ public class PlayerUI : MonoBehaviour
 
     }
 
+    // Follows the player's lives after each death; a slot nobody took has no player.
+    void Update() {
+        if (myPlayer != null)
+            checkLives();
+    }
+
     /// <summary>
     /// myPlayer must be set before this runs. Negative counts show as zero, and "00" pads the
     /// count: 3 shows "x03", 12 "x12", 150 "x150".

@@ -59,6 +59,18 @@ namespace Tests
         }
 
         /// <summary>
+        /// Setup: the hero steps into a boss's spawn point, which brings the boss in, and is put back.
+        /// </summary>
+        private static T Arrive<T>(Play pPlay, float x) where T : Enemy
+        {
+            Vector3 start = Hero.transform.position;
+            Put(Hero, x, 0f);
+            pPlay.Do("wait 0.6");
+            Hero.transform.position = start;
+            return Play.Find<T>();
+        }
+
+        /// <summary>
         /// Setup: the boss picks no attack or dash of its own, so only a phase change moves it.
         /// </summary>
         private static Boss_1_2 CalmBoss()
@@ -99,8 +111,8 @@ namespace Tests
         [Fact]
         public void MiniBossLosesOnePointAHitAndBelowHalfSwapsAttackAndHops()
         {
-            Play play = Level();
-            Boss_1 boss = Play.Find<Boss_1>();
+            Play play = Level().Do("wait 0.1");
+            Boss_1 boss = Arrive<Boss_1>(play, 75f);
             Attack[] current = Build.Get<Attack[]>(boss, "CurrentAttack");
             Punch(play, boss);
             Assert.Equal(9f, boss.Health);
@@ -143,12 +155,28 @@ namespace Tests
         }
 
         [Fact]
+        public void TheTrueBossComesInWithItsIntroAtTheEndOfTheBoss1TriggerWalk()
+        {
+            Play play = Level().Do("wait 0.1");
+            Assert.True(TrueBoss == null && Play.Find<Boss_1>() == null);
+            Put(Hero, 98.5f, 0f);
+            play.Do("hold 0 Horizontal 1", "wait 0.2", "release 0 Horizontal", "wait 3.2");
+            Assert.True(TrueBoss == null);
+            play.Do("wait 0.7");
+            Boss_1_2 boss = TrueBoss;
+            Assert.Equal(EnumMachineStates.IntroAnimation, boss.StateMachineComponent.GetStateName());
+            Assert.Contains("True Boss(Clone) plays one shot enemy_intro", play.Log);
+            Assert.Equal("First one in my office doesn't get fired", Text("Boss Message"));
+            Assert.Empty(Play.Errors);
+        }
+
+        [Fact]
         public void TrueBossIntroThenItsDeathClearsTheEnemiesAndEndsTheLevel()
         {
             Play play = Level().Do("wait 0.1");
-            Boss_1_2 boss = CalmBoss();
-            Assert.Equal(EnumMachineStates.IntroAnimation, boss.StateMachineComponent.GetStateName());
-            Assert.Equal("First one in my office doesn't get fired", Text("Boss Message"));
+            Arrive<Boss_1>(play, 75f);
+            Boss_1_2 boss = Arrive<Boss_1_2>(play, 110f);
+            CalmBoss();
             play.Do("wait 4");
             Assert.True(boss.bossIntroIsOver);
             Assert.Null(Text("Boss Message"));
@@ -181,7 +209,8 @@ namespace Tests
         [Fact]
         public void LevelEndGoesToLevelClearWithTheTimeThenCreditsThenTitle()
         {
-            Play play = Level();
+            Play play = Level().Do("wait 0.1");
+            Arrive<Boss_1_2>(play, 110f);
             CalmBoss();
             play.Do("wait 4.2");
             Punch(play, BossOnLastPoint());
@@ -277,12 +306,13 @@ namespace Tests
         public void BossPhasesFollowHealth()
         {
             Play play = Level().Do("wait 0.1");
-            Boss_1 mini = Play.Find<Boss_1>();
+            Boss_1 mini = Arrive<Boss_1>(play, 75f);
+            Arrive<Boss_1_2>(play, 110f);
             mini.Health = 5f;
             play.Do("wait 0.1");
             Assert.Same(mini.AttackArray[0], Build.Get<Attack[]>(mini, "CurrentAttack")[0]);
 
-            // The player stays at the start, so only a phase change makes the true boss move.
+            // The hero is back at the start, so only a phase change makes the true boss move.
             Boss_1_2 boss = CalmBoss();
             play.Do("wait 4");
             boss.Health = 8f;
@@ -309,7 +339,8 @@ namespace Tests
         [Fact]
         public void DashGoesTowardTheFartherBoundaryStoppingShortOfIt()
         {
-            Play play = Level();
+            Play play = Level().Do("wait 0.1");
+            Arrive<Boss_1_2>(play, 110f);
             Boss_1_2 boss = CalmBoss();
             play.Do("wait 4.1");
             Put(boss, 106f, 2f);
@@ -332,7 +363,8 @@ namespace Tests
         public void BossesTakeOnePointAHitOnlyOnceVulnerable()
         {
             Play play = Level().Do("wait 0.1");
-            Boss_1_2 boss = TrueBoss;
+            Arrive<Boss_1>(play, 75f);
+            Boss_1_2 boss = Arrive<Boss_1_2>(play, 110f);
             Punch(play, boss);
             Assert.Equal(12f, boss.Health);
 

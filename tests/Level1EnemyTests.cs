@@ -161,15 +161,19 @@ namespace Tests
             Assert.Empty(Play.Errors);
         }
 
-        // Job 11, ranged: the tupper explodes on the player and its explosion is gone 0.68 s later.
+        // Job 11, ranged: thrown from the tupper enemy's stop range, the lob comes down on the player
+        // within its fuse and explodes; the explosion is gone 0.68 s later.
         [Fact]
-        public void TheTupperExplodesOnThePlayer()
+        public void TheTupperLobLandsOnThePlayerAtTheStopRange()
         {
             Play play = Level();
             ClearEnemies();
-            Place(Hero, 50f, 0f);
-            Spawn("SpawnPoint D", 51f, 0f);
-            Assert.True(Seen(play, 4f, () => GameObject.Find("TupperExplosion(Clone)") != null));
+            Place(Hero, 45f, 0f);
+            Spawn("SpawnPoint D", 45f + 13.5f, 0f);
+            Assert.True(Seen(play, 6f, () => GameObject.Find("TupperExplosion(Clone)") != null));
+            Vector3 explosion = GameObject.Find("TupperExplosion(Clone)").transform.position;
+            Assert.InRange(explosion.x, 44f, 46f);
+            Assert.InRange(explosion.y, -1f, 2f);
             Assert.Equal(Hero.MaxHealth - 12, Hero.Health);
             play.Do("wait 0.7");
             Assert.Null(GameObject.Find("TupperExplosion(Clone)"));
@@ -230,34 +234,35 @@ namespace Tests
             Assert.Empty(Play.Errors);
         }
 
-        // Rule: spawns wait while the Enemy-tagged count is at the limit (bosses and the enemy at 6
-        // count too), and the encounter lasts while a spawn point still has spawns to make.
+        // Rule: spawns wait while the Enemy-tagged count is at the limit (the enemy at 6 counts
+        // too), and the encounter lasts while a spawn point still has spawns to make.
         [Fact]
         public void SpawnsKeepToTheLimitAndTheEncounterOutlastsItsEnemies()
         {
             Play play = Level();
             Place(Hero, 31f, 0f);
             play.Do("wait 3");
-            Assert.Equal(5, GameObject.FindGameObjectsWithTag("Enemy").Length);
-            Assert.Null(GameObject.Find("Basic Enemy(Clone)"));
+            Assert.Equal(4, GameObject.FindGameObjectsWithTag("Enemy").Length);
+            Assert.Single(GameObject.FindGameObjectsWithTag("Enemy"), e => e.name == "Basic Enemy(Clone)");
             Object.Destroy(GameObject.Find("Office NPC 1"));
             Object.Destroy(GameObject.Find("Office NPC 2"));
             play.Do("wait 0.5");
             Assert.Equal(4, GameObject.FindGameObjectsWithTag("Enemy").Length);
-            Assert.Single(GameObject.FindGameObjectsWithTag("Enemy"), e => e.name == "Basic Enemy(Clone)");
+            Assert.Equal(2, GameObject.FindGameObjectsWithTag("Enemy").Count(e => e.name == "Basic Enemy(Clone)"));
             ClearEnemies();
             play.Do("wait 0.5");
             Assert.True(Play.Find<SpawnManager>().InEncounter);
             Assert.Empty(Play.Errors);
         }
 
-        // Rule: in reach, the enemy waits TimeBetweenAttacks, attacks once, and searches again.
+        // Rule: in reach, the enemy waits TimeBetweenAttacks, attacks once, and searches again; a
+        // diagonal stop still reaches the player.
         [Fact]
         public void TheEnemyAttacksOnceATimer()
         {
             Play play = Level();
             Enemy enemy = GameObject.Find("one enemy to hit").GetComponent<Enemy>();
-            Place(enemy, 1.1f, 0f);
+            Place(enemy, 0.4f, 1.1f);
             play.Do("wait 1.3");
             Assert.Equal(Helper.EnumMachineStates.ComboReady, enemy.StateMachineComponent.GetStateName());
             Assert.Equal(Hero.MaxHealth, Hero.Health);

@@ -295,6 +295,42 @@ namespace Tests
         }
 
         [Fact]
+        public void TheSidePanelFollowsTheLivesToTheLastDeath()
+        {
+            Play play = Play.At(5, EnumDifficulty.Hard, 0).Do("wait 0.1");
+            Player hero = First;
+            Hit(play, hero, 200);
+            play.Do("wait 1.5");
+            Assert.Contains("text Lives 1P: x01", play.Look());
+            Assert.Contains("text Lives Text: x01", play.Look());
+
+            play.Do("wait 1");
+            hero.LifeCounter = 0;
+            Hit(play, hero, 200);
+            play.Do("wait 1.6");
+            Assert.Contains("text Lives 1P: x00", play.Look());
+            Assert.Empty(Play.Errors);
+        }
+
+        [Fact]
+        public void OnlyTheLightSpecialGivesAStaminaStepBackOnAHit()
+        {
+            Play play = Play.At(5, EnumDifficulty.Easy, 0).Do("wait 0.1");
+            Enemy enemy = GameObject.Find("one enemy to hit").GetComponent<Enemy>();
+            enemy.transform.position = new Vector3(1.1f, 0f, 0f);
+            Build.Set(First, "StaminaRecoveryRate", 0f);
+            play.Do("hold 0 Loadout", "press 0 Attack2", "wait 0.5");
+            Assert.Equal(18f, enemy.Health);
+            Assert.Equal(20f - 4f + 2f, First.CurrentStamina);
+
+            Build.Set(First, "StaminaRecoveryRate", 0f);
+            play.Do("press 0 Attack3", "wait 0.5");
+            Assert.Equal(6f, enemy.Health);
+            Assert.Equal(18f - 5f, First.CurrentStamina);
+            Assert.Empty(Play.Errors);
+        }
+
+        [Fact]
         public void ARespawnedPlayerCannotBeHitWhileItDropsIn()
         {
             Play play = Play.At(5, EnumDifficulty.Easy, 0).Do("wait 0.1");

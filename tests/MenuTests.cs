@@ -57,22 +57,33 @@ namespace Tests
         }
 
         [Fact]
-        public void CreditsControlsAndExit()
+        public void CreditsAndExit()
         {
             Play play = Play.FromTitle().Do("wait 0.1", "press 0 Start", "click Credits Button");
             Assert.Equal(7, play.Scene);
 
-            play = Play.FromTitle().Do("wait 0.1", "press 0 Start", "click Controls Button");
-            Assert.True(Play.Find<Rewired.UI.ControlMapper.ControlMapper>().isOpen);
+            play = Play.FromTitle().Do("wait 0.1", "press 0 Start", "click Exit Button");
+            Assert.True(play.Host.Quit);
+            Assert.Empty(Play.Errors);
+        }
+
+        [Fact]
+        public void TheControlMapperShowsOnlyWhileOpenAndCloseGoesBackToTheMenu()
+        {
+            Play play = Play.FromTitle().Do("wait 0.1", "click Control Mapper Close Button");
+            Assert.Contains("[host] no active button named Control Mapper Close Button", play.Log);
+            Assert.True(GameObject.Find("Main Menu") == null);
+
+            play.Do("press 0 Start", "click Controls Button");
+            Rewired.UI.ControlMapper.ControlMapper mapper = Play.Find<Rewired.UI.ControlMapper.ControlMapper>();
+            Assert.True(mapper.isOpen);
             Assert.True(GameObject.Find("Main Menu") == null);
             play.Do("press 0 Start");
             Assert.True(GameObject.Find("Main Menu") == null);
             play.Do("click Control Mapper Close Button");
-            Assert.False(Play.Find<Rewired.UI.ControlMapper.ControlMapper>().isOpen);
+            Assert.False(mapper.isOpen);
+            Assert.True(GameObject.Find("Control Mapper Close Button") == null);
             Assert.Equal("EZ Mode Button", EventSystem.current.currentSelectedGameObject.name);
-
-            play = Play.FromTitle().Do("wait 0.1", "press 0 Start", "click Exit Button");
-            Assert.True(play.Host.Quit);
             Assert.Empty(Play.Errors);
         }
 

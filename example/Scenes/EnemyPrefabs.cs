@@ -37,7 +37,8 @@ namespace Example
 
             GameObject punch = Build.Obj("Punch", enemy.transform, null, "EnemyAttackColliders").At(-0.8f, 1f, 0f).Inactive();
             punch.Add<Attack>(("AttackType", Helper.AttackType.Melee));
-            punch.Box(1f, 1f, 1f, true);
+            // Deep enough to reach a player anywhere within a melee stop range (up to 1.5).
+            punch.Box(1f, 1f, 3f, true);
             Build.Obj("Attacks", enemy.transform);
 
             GameObject healthUI = Build.Obj("EnemyHealthUI", enemy.transform).At(0f, 2.5f, 0f);

@@ -14,16 +14,18 @@ namespace Example
             GameObject hitMe = EnemyPrefabs.EnemyBody<Enemy, BasicAI>("one enemy to hit", 30f, 1.2f, 3f).At(6f, 0f, 0f);
             EnemyPrefabs.EnemyAttack(hitMe, "punch", 0.6f, 5);
 
-            GameObject basic = EnemyPrefabs.EnemyBody<Enemy, BasicAI>("Basic Enemy", 30f, 1.2f, 12f);
+            // The encounter's enemies search far enough to find a player anywhere on the locked screen.
+            GameObject basic = EnemyPrefabs.EnemyBody<Enemy, BasicAI>("Basic Enemy", 30f, 1.2f, 22f);
             EnemyPrefabs.EnemyAttack(basic, "punch", 0.6f, 5);
             basic.Prefab();
-            GameObject stapler = EnemyPrefabs.EnemyBody<Enemy, RangeAI>("Stapler Enemy", 25f, 6f, 12f, 2f);
+            GameObject stapler = EnemyPrefabs.EnemyBody<Enemy, RangeAI>("Stapler Enemy", 25f, 6f, 22f, 2f);
             EnemyPrefabs.EnemyAttack(stapler, "throw", 0.8f, 8, Boomerang());
             stapler.Prefab();
-            GameObject tupper = EnemyPrefabs.EnemyBody<Enemy, RangeAI>("Tupper Enemy", 25f, 6f, 12f, 2.5f);
+            // Stops where its lob comes down (13.5 ahead under the project's gravity).
+            GameObject tupper = EnemyPrefabs.EnemyBody<Enemy, RangeAI>("Tupper Enemy", 25f, 13.5f, 22f, 2.5f);
             EnemyPrefabs.EnemyAttack(tupper, "lob", 0.8f, 12, Tupper());
             tupper.Prefab();
-            GameObject speedster = EnemyPrefabs.EnemyBody<Enemy, SpeedsterAI>("Speedster Enemy", 20f, 1.2f, 12f, 1f, 4f);
+            GameObject speedster = EnemyPrefabs.EnemyBody<Enemy, SpeedsterAI>("Speedster Enemy", 20f, 1.2f, 22f, 1f, 4f);
             EnemyPrefabs.EnemyAttack(speedster, "dash_punch", 0.4f, 4);
             speedster.Prefab();
 
@@ -37,7 +39,7 @@ namespace Example
             camTrigger.Box(1f, 40f, 40f, true);
             for (int i = 0; i < 2; i++)
             {
-                GameObject npc = EnemyPrefabs.EnemyBody<EnemyNPC, BasicAI>("Office NPC " + (i + 1), 25f, 1.2f, 10f);
+                GameObject npc = EnemyPrefabs.EnemyBody<EnemyNPC, BasicAI>("Office NPC " + (i + 1), 25f, 1.2f, 22f);
                 EnemyPrefabs.EnemyAttack(npc, "punch", 0.6f, 5);
                 AnimationClip intro = Build.Clip("intro", 0.6f, (0f, "enemyIntroSound"));
                 EnemyPrefabs.AddClips(npc, intro);

@@ -8,7 +8,7 @@ namespace Example
     public static partial class Scenes
     {
         /// <summary>
-        /// The stage of Level 1: floor and walls, the camera with its walls, the managers, pause
+        /// The stage of Level 1: floor and walls on all four sides, the camera with its walls, the managers, pause
         /// menu, game over HUD, timer, damage numbers, the two player spawners and the pickups.
         /// </summary>
         private static void Level1Stage()
@@ -16,6 +16,8 @@ namespace Example
             Build.Obj("Floor", null, null, "Scenario").At(70f, -0.5f, 0f).Box(160f, 1f, 10f);
             Build.Obj("Back Wall", null, "Terrain", "ScenarioBoundary").At(70f, 2f, 5.5f).Box(160f, 5f, 1f);
             Build.Obj("Front Wall", null, "Terrain", "ScenarioBoundary").At(70f, 2f, -5.5f).Box(160f, 5f, 1f);
+            Build.Obj("Left Wall", null, "Terrain", "ScenarioBoundary").At(-10.5f, 2f, 0f).Box(1f, 5f, 12f);
+            Build.Obj("Right Wall", null, "Terrain", "ScenarioBoundary").At(150.5f, 2f, 0f).Box(1f, 5f, 12f);
 
             AudioSource music = Level1Camera();
             Build.Obj("Spawn Manager").Add<SpawnManager>(("EnemyLimit", 4));

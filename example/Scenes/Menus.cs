@@ -27,7 +27,7 @@ namespace Example
             GameObject titleObjects = Build.Obj("Title Objects", canvas.transform);
             Build.Label("Press Start Text", titleObjects.transform, "PRESS START");
             GameObject mainMenu = Build.Obj("Main Menu", canvas.transform).Inactive();
-            GameObject mapper = Build.Obj("Control Mapper", canvas.transform);
+            GameObject mapper = Build.Obj("Control Mapper", canvas.transform).Inactive();
             ControlMapper controlMapper = mapper.AddComponent<ControlMapper>();
 
             GameObject start = Build.Obj("Start Scene", canvas.transform);

@@ -61,7 +61,9 @@ namespace Example
             for (int i = 0; i < 4; i++)
             {
                 GameObject slot = Build.Obj("Special " + (i + 1), loadoutObject.transform);
-                Attack attack = PlayerAttack(slot, clips, "player_" + specials[i], 0.5f, 12, Helper.AttackType.Loadout, i == 0);
+                // The stapler shot is the light special: its hits give a stamina step back.
+                Helper.AttackType type = i == 1 ? Helper.AttackType.Light : Helper.AttackType.Loadout;
+                Attack attack = PlayerAttack(slot, clips, "player_" + specials[i], 0.5f, 12, type, i == 0);
                 slots[i] = slot.Add<SpecialAttack>(("ItemAttack", attack), ("CooldownValue", 2f + i));
             }
             Loadout loadout = loadoutObject.Add<Loadout>(("Attack1", slots[0]), ("Attack2", slots[1]), ("Attack3", slots[2]), ("Attack4", slots[3]));
@@ -78,8 +80,8 @@ namespace Example
                 ("MaxHealth", pMaxHealth),
                 ("MoveSpeedX", 5f),
                 ("MoveSpeedZ", 3.5f),
-                ("JumpVelocity", 7f),
-                ("FallMultiplier", 2.5f),
+                ("JumpVelocity", 12.2f),
+                ("FallMultiplier", 1.2f),
                 ("ComboWindow", 0.8f),
                 ("LookingRight", true),
                 ("AttackComponent", punch),

@@ -18,6 +18,9 @@ namespace Example
             Engine.RegisterScene(6, "Level Clear", LevelClear);
             Engine.RegisterScene(7, "Credits", Credits);
 
+            // The project's gravity, strong enough for the tupper's lob to land within its fuse.
+            Physics.gravity = new Vector3(0f, -30f, 0f);
+
             // The layer collision matrix: the camera walls stop players only.
             int cameraBoundary = LayerMask.NameToLayer("CameraBoundary");
             for (int layer = 0; layer < 32; layer++)

@@ -1,4 +1,4 @@
-// Plain stand-in for the Rewired input library: the control mapper screen, which only opens and closes.
+// Plain stand-in for the Rewired input library: the control mapper screen, shown only while it is open.
 namespace Rewired.UI.ControlMapper
 {
     public class ControlMapper : UnityEngine.MonoBehaviour
@@ -8,12 +8,14 @@ namespace Rewired.UI.ControlMapper
         public void Open()
         {
             isOpen = true;
+            gameObject.SetActive(true);
             UnityEngine.Debug.Log("Control mapper opened");
         }
 
         public void Close(bool save)
         {
             isOpen = false;
+            gameObject.SetActive(false);
             UnityEngine.Debug.Log("Control mapper closed");
         }
     }
