@@ -8,8 +8,9 @@ namespace Example
     public static partial class Scenes
     {
         /// <summary>
-        /// The stage of Level 1: floor and walls on all four sides, the camera with its walls, the managers, pause
-        /// menu, game over HUD, timer, damage numbers, the two player spawners and the pickups.
+        /// The stage of Level 1: floor and walls on all four sides, the camera with its walls, the
+        /// managers, pause menu, game over HUD, timer, damage numbers, the two player spawners and the
+        /// pickups.
         /// </summary>
         private static void Level1Stage()
         {
