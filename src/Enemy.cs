@@ -151,6 +151,8 @@ public class Enemy : ActorCore
     protected virtual void FixedUpdate()
     {
         LookingRight = gameObject.transform.eulerAngles.y == 180f;
+        // Trigger events come after FixedUpdate, so the flag only spans one physics step.
+        collisionProcessed = 0;
         StateMachineComponent.FixedExecuteState();
     }
 
@@ -170,7 +172,7 @@ public class Enemy : ActorCore
             DamageControl(CollidedAttackComponent);            
             DetermineCharacterState(CollidedAttackComponent, CollisionOriginXPos);
 
-            // Marks the hit so OnTriggerEnter ignores the next trigger event.
+            // Marks the hit so OnTriggerEnter ignores the next trigger event of this physics step.
             collisionProcessed = 1;
             Player MyPlayer = col.gameObject.GetComponentInParent<Player>();
             if (MyPlayer != null)
@@ -217,8 +219,8 @@ public class Enemy : ActorCore
 
     protected virtual void OnTriggerEnter(Collider col)
     {
-        // Alternates: a processed hit makes the next trigger event be skipped and only resets the
-        // flag, so colliders entering together don't count twice.
+        // Alternates: a processed hit makes the next trigger event of the same physics step be
+        // skipped and only resets the flag, so colliders entering together don't count twice.
         if (collisionProcessed == 0)
         {
             if (col.gameObject.layer == LayerMask.NameToLayer("PlayerAttackColliders") && !IsDead)

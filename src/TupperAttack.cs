@@ -60,7 +60,7 @@ public class TupperAttack : MonoBehaviour
     {
        // NameToLayer returns -1 for an undefined layer name, which never matches, so both layers
        // must exist.
-       if (col.gameObject.layer == LayerMask.NameToLayer("Player") || col.gameObject.layer == LayerMask.NameToLayer("Scenario"))
+       if (!HasExploded && (col.gameObject.layer == LayerMask.NameToLayer("Player") || col.gameObject.layer == LayerMask.NameToLayer("Scenario")))
         {
             ExplodeTupper();
         }

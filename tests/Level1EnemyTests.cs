@@ -112,8 +112,8 @@ namespace Tests
             Assert.Empty(Play.Errors);
         }
 
-        // Job 21: hits, the knockdown and the death play the enemy's sounds from its clips (the
-        // second punch of the combo is the skipped one).
+        // Job 21: hits, the knockdown and the death play the enemy's sounds from its clips; each
+        // punch of the combo counts.
         [Fact]
         public void EnemyClipsCallTheSoundManager()
         {
@@ -122,7 +122,7 @@ namespace Tests
             enemy.Health = 20;
             Place(enemy, 1.5f, 0f);
             play.Do("press 0 Attack1", "wait 0.35", "press 0 Attack1", "wait 0.35", "press 0 Attack1", "wait 2");
-            Assert.True(enemy.Health < 20f);
+            Assert.Equal(1f, enemy.Health);
             enemy.Health = 1f;
             Place(enemy, 1.5f, 0f);
             play.Do("press 0 Attack1", "wait 0.5", "press 0 Attack1", "wait 1.5");
@@ -169,7 +169,7 @@ namespace Tests
             Play play = Level();
             ClearEnemies();
             Place(Hero, 45f, 0f);
-            Spawn("SpawnPoint D", 45f + 13.5f, 0f);
+            Enemy tupper = Spawn("SpawnPoint D", 45f + 13.5f, 0f);
             Assert.True(Seen(play, 6f, () => GameObject.Find("TupperExplosion(Clone)") != null));
             Vector3 explosion = GameObject.Find("TupperExplosion(Clone)").transform.position;
             Assert.InRange(explosion.x, 44f, 46f);
@@ -177,6 +177,13 @@ namespace Tests
             Assert.Equal(Hero.MaxHealth - 12, Hero.Health);
             play.Do("wait 0.7");
             Assert.Null(GameObject.Find("TupperExplosion(Clone)"));
+
+            // Rising into the player's feet, it touches the player and the floor in one step and
+            // still explodes once.
+            GameObject lob = Object.Instantiate(tupper.AttackArray[0].Projectile);
+            lob.transform.position = Hero.transform.position + new Vector3(0f, -1f, 0f);
+            play.Do("wait 0.02");
+            Assert.Single(Play.FindAll<Attack>(), a => a.name == "TupperExplosion(Clone)");
             Assert.Empty(Play.Errors);
         }
 
@@ -275,10 +282,10 @@ namespace Tests
             Assert.Empty(Play.Errors);
         }
 
-        // Rule: a processed hit makes the enemy skip the next trigger event, so a punch entering
-        // both of its colliders together counts once, and the next punch counts again.
+        // Rule: a processed hit makes the enemy skip the next trigger event of that physics step
+        // only, so the next punch counts again.
         [Fact]
-        public void AProcessedHitSkipsTheNextOne()
+        public void AProcessedHitSkipsOnlyTheRestOfItsStep()
         {
             Play play = Level();
             Enemy enemy = GameObject.Find("one enemy to hit").GetComponent<Enemy>();

@@ -21,8 +21,6 @@ namespace Example
             GameObject enemy = Build.Obj(pName, null, "Enemy", "Enemies");
             enemy.AddComponent<Rigidbody>();
             enemy.Box(1f, 2f, 1f).center = new Vector3(0f, 1f, 0f);
-            // A second collider on the body: a punch enters both together, and Enemy counts one.
-            Build.Obj("Hurtbox", enemy.transform, null, "Enemies").Box(1f, 2f, 1f, true).center = new Vector3(0f, 1f, 0f);
             AnimationClip idle = Build.Clip("idle", 1f).Looping();
             AnimationClip move = Build.Clip("move", 1f).Looping();
             AnimationClip death = Build.Clip("death", 1f, (0f, "enemyDyingSFX"), (1f, "ClearActorBody"));
