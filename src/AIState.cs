@@ -202,7 +202,8 @@ public class AIState:MonoBehaviour
         float attackDirectionX = OwnerGameObject.transform.position.x + direction.x * Time.deltaTime * SpeedX;
         float attackDirectionZ = OwnerGameObject.transform.position.z + direction.z * Time.deltaTime * SpeedZ;
 
-        gameObject.GetComponent<Rigidbody>().AddForce(Vector3.up * 3, ForceMode.Impulse);
+        rigidbody.MovePosition(new Vector3(attackDirectionX, OwnerGameObject.transform.position.y, attackDirectionZ));
+        rigidbody.AddForce(Vector3.up * 3, ForceMode.Impulse);
     }
     #endregion
 }

@@ -7,10 +7,9 @@ using UnityEngine;
 class AirbornState : IState
 {
     /// <summary>
-    /// Static, so the countdown is shared by every instance and is not reset on Enter; once it goes
-    /// below zero, later airborne states check for ground at once.
+    /// Physics steps left before the first ground check; Enter restarts it for every take-off.
     /// </summary>
-    private static float AirbornCheckFrame = 5;
+    private float AirbornCheckFrame;
     private ComboState AttackState;
     private StateMachine SubstateMachine;
 
@@ -36,13 +35,13 @@ class AirbornState : IState
     public void Enter()
     {
         ParentIsAirborn = true;
+        AirbornCheckFrame = 5;
+        SubstateMachine = new StateMachine();
         ParentAnimator.Play(ParentAirbornAnimationClip.name, -1, 0f);
     }
 
     public void Execute()
     {
-        // SubstateMachine is never assigned in this class, so this call depends on it being set
-        // elsewhere.
         if(!SubstateMachine.CurrentlyInputLocked())
         {
         }

@@ -77,7 +77,7 @@ public class GameOverManager : MonoBehaviour
             t -= Time.deltaTime;
             // Pitch falls linearly with elapsed time. With fadeTime 4, pitch is 0.75 after 1
             // second and 0.5 after 2.
-            MainCameraAudioSource.pitch = t / fadeTime;
+            MainCameraAudioSource.pitch = Mathf.Clamp01(t / fadeTime);
         }
         yield break;
     }

@@ -91,7 +91,7 @@ public class MainCamera : MonoBehaviour
             }
 
             //Account for residual left over movement when in lerp
-            camVelocity.x = camVelocity.x > 0.1f ? camVelocity.x : 0;
+            camVelocity.x = (camVelocity.x > 0.1f || camVelocity.x < -0.1f) ? camVelocity.x : 0;
         }
     }
 

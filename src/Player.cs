@@ -534,7 +534,10 @@ public class Player : ActorCore
                 StateMachineComponent.ChangeState(IdleState);
             }
 
-            EvalLoadoutAttack();
+            if (LoadoutAttacks != null)
+            {
+                EvalLoadoutAttack();
+            }
             return;
         }
 

@@ -127,6 +127,8 @@ public class PlayerContinue : MonoBehaviour
         inContinueMode = true;
 
         //Trigger coroutine for countdown(incrementally decrease counter by 1 each second), stops when counter hits 0
+        // A countdown from an earlier death may still be waiting out its second.
+        StopAllCoroutines();
         StartCoroutine(continueCountdown());
 
     }

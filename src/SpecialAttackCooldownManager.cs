@@ -32,10 +32,10 @@ public class SpecialAttackCooldownManager
     {
         // The *100 / 100 cancels out, so the result is the fraction of cooldown still left: 1
         // right after firing, falling to 0. Length 4 with 1 s left gives 0.25. The clamp covers a
-        // countdown that overshoots below zero in its last frame.
+        // countdown that overshoots below zero in its last frame, and a zero length's 0/0.
         APPercentageValue1 = (attackCooldownCountdown1 / attackCooldownValue1) * 100 / 100;
 
-        if (APPercentageValue1 < 0)
+        if (APPercentageValue1 < 0 || float.IsNaN(APPercentageValue1))
         {
             APPercentageValue1 = 0;
         }
@@ -48,7 +48,7 @@ public class SpecialAttackCooldownManager
         // Same as slot one.
         APPercentageValue2 = (attackCooldownCountdown2 / attackCooldownValue2) * 100 / 100;
 
-        if (APPercentageValue2 < 0)
+        if (APPercentageValue2 < 0 || float.IsNaN(APPercentageValue2))
         {
             APPercentageValue2 = 0;
         }
@@ -61,7 +61,7 @@ public class SpecialAttackCooldownManager
         // Same as slot one.
         APPercentageValue3 = (attackCooldownCountdown3 / attackCooldownValue3) * 100 / 100;
 
-        if (APPercentageValue3 < 0)
+        if (APPercentageValue3 < 0 || float.IsNaN(APPercentageValue3))
         {
             APPercentageValue3 = 0;
         }
@@ -74,7 +74,7 @@ public class SpecialAttackCooldownManager
         // Same as slot one.
         APPercentageValue4 = (attackCooldownCountdown4 / attackCooldownValue4) * 100 / 100;
 
-        if (APPercentageValue4 < 0)
+        if (APPercentageValue4 < 0 || float.IsNaN(APPercentageValue4))
         {
             APPercentageValue4 = 0;
         }

@@ -19,12 +19,12 @@ public class SpeedsterAI : AIState
 
     /// <summary>
     /// rnd.Next(1, 1000) yields 1 to 999, so about 20 in 999 calls (around 2%) try a taunt. The
-    /// check allows taunts while the count is 0 to 3, four in all. TauntPlayer runs only if both
+    /// check allows taunts while the count is 0 to 2, three in all. TauntPlayer runs only if both
     /// earlier checks pass. A taunt raises both speeds by 1 and skips movement that call.
     /// </summary>
     protected override void AggroAI(Vector3 direction)
     {
-      if (CurrentTaunts <= MaxTaunts && rnd.Next(1, 1000) <= 20 && EnemyScript.TauntPlayer())
+      if (CurrentTaunts < MaxTaunts && rnd.Next(1, 1000) <= 20 && EnemyScript.TauntPlayer())
         {
             SpeedX++;
             SpeedZ++;
