@@ -121,9 +121,9 @@ public class ComboState : IState
         {
             // Projectile attacks spawn through the ActorCore above Punch, then still run the same
             // timed attack substate.
-            ActorCore _tmpCore = Punch.GetComponentInParent<ActorCore>();
-            if (_tmpCore != null)
-                _tmpCore.InstantiateProyectileAttack(pAttack.Projectile, pAttack);
+            ActorCore ownerCore = Punch.GetComponentInParent<ActorCore>();
+            if (ownerCore != null)
+                ownerCore.InstantiateProyectileAttack(pAttack.Projectile, pAttack);
             AttackState = new PhysicalAttack(pAttack, ParentAnimator, Punch);
         }
         SubStateMachine.ChangeState(AttackState);

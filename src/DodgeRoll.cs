@@ -50,8 +50,8 @@ class DodgeRoll : IState
     {
         // Normalising keeps diagonal speed equal to straight speed; a zero direction gives zero
         // movement.
-        Vector3 _direction = new Vector3(DirectionX, 0, DirectionZ).normalized;
-        return new Vector3(ParentObject.transform.position.x + _direction.x * Time.deltaTime * MoveSpeed, ParentObject.transform.position.y, ParentObject.transform.position.z + _direction.z * Time.deltaTime * MoveSpeed);
+        Vector3 direction = new Vector3(DirectionX, 0, DirectionZ).normalized;
+        return new Vector3(ParentObject.transform.position.x + direction.x * Time.deltaTime * MoveSpeed, ParentObject.transform.position.y, ParentObject.transform.position.z + direction.z * Time.deltaTime * MoveSpeed);
     }
 
     public void Exit()

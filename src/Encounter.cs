@@ -39,9 +39,9 @@ public class Encounter : MonoBehaviour
 
     void ActivateNPCs()
     {
-        EnemyNPC[] c = GetComponentsInChildren<EnemyNPC>();
+        EnemyNPC[] npcs = GetComponentsInChildren<EnemyNPC>();
 
-        foreach (var item in c)
+        foreach (var item in npcs)
         {
             item.TriggerNPC();
         }

@@ -51,9 +51,9 @@ public class GoGoUIScript : MonoBehaviour
         GameObject[] GOList = GameObject.FindGameObjectsWithTag("Player");
         foreach (GameObject go in GOList)
         {
-            ActorCore ai = go.GetComponent<ActorCore>();
+            ActorCore actor = go.GetComponent<ActorCore>();
             // One idle player is enough.
-            if (ai != null && ai.StateMachineComponent.GetStateName() == Helper.EnumMachineStates.Idle)
+            if (actor != null && actor.StateMachineComponent.GetStateName() == Helper.EnumMachineStates.Idle)
             {
                 return true;
             }

@@ -7,16 +7,16 @@ public class JumpAttack : IState
     private AnimationClip StateClip;
     private Animator ParentAnimator;
 
-    public JumpAttack(Animator pParentAnimator, Attack JumpAttack, GameObject pPunch)
+    public JumpAttack(Animator pParentAnimator, Attack pJumpAttack, GameObject pPunch)
     {
         ParentAnimator = pParentAnimator;
-        StateClip = JumpAttack.Animation;
+        StateClip = pJumpAttack.Animation;
 
         // Writes this attack's damage and stun onto the shared Punch hitbox, overwriting whatever
         // the previous attack set.
-        Attack _tmpAttack = pPunch.GetComponent<Attack>();
-        _tmpAttack.AttackDamage = JumpAttack.AttackDamage;
-        _tmpAttack.TargetStunDuration = JumpAttack.TargetStunDuration;
+        Attack punchAttack = pPunch.GetComponent<Attack>();
+        punchAttack.AttackDamage = pJumpAttack.AttackDamage;
+        punchAttack.TargetStunDuration = pJumpAttack.TargetStunDuration;
     }
 
     public void Enter()

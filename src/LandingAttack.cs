@@ -13,17 +13,17 @@ public class LandingAttack : IState
 
     float RemainingStunTime;
 
-    public LandingAttack(Animator pParentAnimator, Attack LandingAttack, GameObject pPunch)
+    public LandingAttack(Animator pParentAnimator, Attack pLandingAttack, GameObject pPunch)
     {
         ParentAnimator = pParentAnimator;
-        StateClip = LandingAttack.Animation;
+        StateClip = pLandingAttack.Animation;
 
-        Attack _tmpAttack = pPunch.GetComponent<Attack>();
-        _tmpAttack.AttackDamage = LandingAttack.AttackDamage;
-        _tmpAttack.TargetStunDuration = LandingAttack.TargetStunDuration;
-        _tmpAttack.InputLockDuration = LandingAttack.InputLockDuration;
-        // Read back from Punch after the copy, so it equals LandingAttack.InputLockDuration.
-        RemainingStunTime = _tmpAttack.InputLockDuration;
+        Attack punchAttack = pPunch.GetComponent<Attack>();
+        punchAttack.AttackDamage = pLandingAttack.AttackDamage;
+        punchAttack.TargetStunDuration = pLandingAttack.TargetStunDuration;
+        punchAttack.InputLockDuration = pLandingAttack.InputLockDuration;
+        // Read back from Punch after the copy, so it equals pLandingAttack.InputLockDuration.
+        RemainingStunTime = punchAttack.InputLockDuration;
     }
 
     public void Enter()

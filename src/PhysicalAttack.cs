@@ -18,11 +18,11 @@ public class PhysicalAttack : IState
 
         // Punch is a shared hitbox, so building a PhysicalAttack changes the damage of whatever
         // hits next.
-        Attack _tmpAttack = pPunch.GetComponent<Attack>();
-        _tmpAttack.AttackDamage = pBasicAttack.AttackDamage;
-        _tmpAttack.TargetStunDuration = pBasicAttack.TargetStunDuration;
-        _tmpAttack.AppliesKnockdown = pBasicAttack.AppliesKnockdown;
-        _tmpAttack.AttackType = pBasicAttack.AttackType;
+        Attack punchAttack = pPunch.GetComponent<Attack>();
+        punchAttack.AttackDamage = pBasicAttack.AttackDamage;
+        punchAttack.TargetStunDuration = pBasicAttack.TargetStunDuration;
+        punchAttack.AppliesKnockdown = pBasicAttack.AppliesKnockdown;
+        punchAttack.AttackType = pBasicAttack.AttackType;
     }
 
     public void Enter()

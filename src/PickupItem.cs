@@ -27,9 +27,9 @@ public class PickupItem : MonoBehaviour
             // The pickup animation starts before health and stamina are restored, both in the same
             // trigger call.
             claimItem();
-            Player _tmpPlayer = col.GetComponent<Player>();
-            _tmpPlayer.RecoverHealth();
-            _tmpPlayer.RecoverStamina();
+            Player player = col.GetComponent<Player>();
+            player.RecoverHealth();
+            player.RecoverStamina();
         }
     }
 
