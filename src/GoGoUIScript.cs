@@ -26,10 +26,10 @@ public class GoGoUIScript : MonoBehaviour
         PlaySource = gameObject.GetComponent<AudioSource>();
 
         // The first check runs after 5 s, then every WaitTime seconds.
-        InvokeRepeating("DoLogicThing", 5f, WaitTime);
+        InvokeRepeating("CheckForGoGoPrompt", 5f, WaitTime);
     }
 
-    void DoLogicThing()
+    void CheckForGoGoPrompt()
     {
         // Plays the prompt only when no Enemy-tagged object exists and at least one Player-tagged
         // actor is Idle.

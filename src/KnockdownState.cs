@@ -21,7 +21,7 @@ class KnockdownState : IState
     private bool ArcRight;
     private float KnockBackForce;
     private bool CurrentlyGrounded;
-    private float CurrentGroundendWindowTime;
+    private float CurrentGroundedWindowTime;
     /// <summary>
     /// After each bounce the ground check waits 0.3 s, so the body can leave the floor before it is
     /// tested again.
@@ -52,7 +52,7 @@ class KnockdownState : IState
         CurrentlyGrounded = false;
         // Starting at the full skip window makes the first ground check run at once instead of
         // waiting.
-        CurrentGroundendWindowTime = GroundedWindowSkip;
+        CurrentGroundedWindowTime = GroundedWindowSkip;
         BounceTimes = 0;
         CurrentTimeInState = 0f;
         ParentAnimator.Play(this.StateClip.name, -1, 0f);
@@ -71,7 +71,7 @@ class KnockdownState : IState
 
     public void FixedExecute()
     {
-        if(CurrentGroundendWindowTime >= GroundedWindowSkip)
+        if(CurrentGroundedWindowTime >= GroundedWindowSkip)
         {
             if (!CurrentlyGrounded)
             {
@@ -80,7 +80,7 @@ class KnockdownState : IState
         }
         else
         {
-            CurrentGroundendWindowTime += Time.deltaTime;
+            CurrentGroundedWindowTime += Time.deltaTime;
         }
     }
 
@@ -120,7 +120,7 @@ class KnockdownState : IState
     private void ResetBounceVariables()
     {
         CurrentlyGrounded = false;
-        CurrentGroundendWindowTime = 0f;
+        CurrentGroundedWindowTime = 0f;
     }
 
     private bool CheckGroundCollider()

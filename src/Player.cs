@@ -646,8 +646,8 @@ public class Player : ActorCore
         if (col.gameObject.layer == LayerMask.NameToLayer("EnemyAttackColliders") ||
             col.gameObject.layer == LayerMask.NameToLayer("UniversalHazzard"))
         {
-            // Holds the hitter's X position despite the name; it decides the knockback side.
-            float playerVerticalPos = col.gameObject.transform.position.x;
+            // The hitter's X position decides the knockback side.
+            float hitOriginXPos = col.gameObject.transform.position.x;
             Attack enemyAttack = col.gameObject.GetComponentInParent<Attack>();
             Attack projectileAttack = col.gameObject.GetComponent<Attack>();
 
@@ -667,7 +667,7 @@ public class Player : ActorCore
                 // can't hit twice.
                 CurrentlyInvulnerable = true;
                 DamageControl(projectileAttack);
-                DetermineCharacterState(projectileAttack, playerVerticalPos);
+                DetermineCharacterState(projectileAttack, hitOriginXPos);
             }
         }
         else if (col.tag == "Boss1Trigger") // Triggers for the 1st Boss encounter. Cutscene Auto-Controller
@@ -700,8 +700,8 @@ public class Player : ActorCore
 
     internal void AutoMovePlayer(Vector3 moveToPosition)
     {
-        AutoMove movementState = new AutoMove(MovementAnimation, AnimatorComponent, moveToPosition, gameObject, cutsceneSpeed);
-        StateMachineComponent.ChangeState(movementState);
+        AutoMove autoMoveState = new AutoMove(MovementAnimation, AnimatorComponent, moveToPosition, gameObject, cutsceneSpeed);
+        StateMachineComponent.ChangeState(autoMoveState);
     }
 
     #endregion
@@ -775,7 +775,7 @@ public class Player : ActorCore
 
     public void ReducePlayerCooldowns()
     {
-        // Taking a hit grants one stamina step, capped at MaxStamina.
+        // A Light hit that lands grants one stamina step, capped at MaxStamina.
         CurrentStamina += StaminaIncrease;
         CurrentStamina = CurrentStamina > MaxStamina ?  MaxStamina : CurrentStamina;
     }

@@ -103,22 +103,22 @@ public class StartSceneScript : MonoBehaviour{
     public void LoadEasyMode()
     {
         menuAudio.PlayOneShot(easyClip, 0.5f);
-        SetTrasition();
+        SetTransition();
         playerManager.CurrentDifficulty = Helper.EnumDifficulty.Easy;
-        // Safe to set after SetTrasition, since it is read only when the countdown ends.
+        // Safe to set after SetTransition, since it is read only when the countdown ends.
         SelectedLevel = 2;
     }
 
     public void LoadNormalMode()
     {
-        SetTrasition();
+        SetTransition();
         playerManager.CurrentDifficulty = Helper.EnumDifficulty.Hard;
         SelectedLevel = 2;
     }
 
     public void LoadBossMode()
     {
-        SetTrasition();
+        SetTransition();
         playerManager.CurrentDifficulty = Helper.EnumDifficulty.Hard;
         SelectedLevel = 5;
         // Gives slot 0 Rewired player 0 before level 5 loads.
@@ -127,7 +127,7 @@ public class StartSceneScript : MonoBehaviour{
 
     public void LoadCredits()
     {
-        SetTrasition();
+        SetTransition();
         levelManager.LoadCredits();
     }
 
@@ -148,7 +148,7 @@ public class StartSceneScript : MonoBehaviour{
         Application.Quit();
     }
 
-    private void SetTrasition()
+    private void SetTransition()
     {
         cameraAudio.Stop();
         startUIAnim.SetTrigger("quitStart");
