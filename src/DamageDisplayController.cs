@@ -22,7 +22,7 @@ public class DamageDisplayController : MonoBehaviour
 
         // Parented with worldPositionStays false, so it keeps the prefab's local offset and
         // follows the actor.
-        DamageDisplay instance = Instantiate(DamageDisplayPrefab, location, false) as DamageDisplay;
+        DamageDisplay instance = Instantiate(DamageDisplayPrefab, location, false);
 
         if (OneHitKO == true)
         {
@@ -36,7 +36,7 @@ public class DamageDisplayController : MonoBehaviour
         
 
          // World rotation is reset so the text stays upright even when the parent is rotated.
-         instance.transform.eulerAngles = new Vector3(0f, 0f, 0f);
+         instance.transform.eulerAngles = Vector3.zero;
 
     }
 }

@@ -160,7 +160,6 @@ public class Enemy : ActorCore
     {
         float CollisionOriginXPos = col.gameObject.transform.position.x;
 
-        Attack CollidedAttackRoot = col.GetComponentInParent<Attack>();
         Attack CollidedAttackComponent = col.gameObject.GetComponent<Attack>();
 
         // Loadout attacks still land while the enemy is invulnerable.
@@ -203,7 +202,6 @@ public class Enemy : ActorCore
         {
             float CollisionOriginXPos = col.gameObject.transform.position.x;
 
-            Attack CollidedAttackRoot = col.GetComponentInParent<Attack>();
             Attack CollidedAttackComponent = col.gameObject.GetComponent<Attack>();
 
             if (CollidedAttackComponent != null)
@@ -238,7 +236,7 @@ public class Enemy : ActorCore
         }
         else
         {
-            collisionProcessed = 0; ;
+            collisionProcessed = 0;
         }
     }
 

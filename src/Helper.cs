@@ -68,7 +68,7 @@ public class Helper
     /// </summary>
     public static void SpinObject(Transform objectToSpin)
     {
-        objectToSpin.RotateAround(objectToSpin.position, new Vector3(0, 1, 0), 180);
+        objectToSpin.RotateAround(objectToSpin.position, Vector3.up, 180);
     }
 
     /// <summary>

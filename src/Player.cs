@@ -648,7 +648,6 @@ public class Player : ActorCore
         {
             // The hitter's X position decides the knockback side.
             float hitOriginXPos = col.gameObject.transform.position.x;
-            Attack enemyAttack = col.gameObject.GetComponentInParent<Attack>();
             Attack projectileAttack = col.gameObject.GetComponent<Attack>();
 
             // Damage needs an Attack on the collider itself; a parent Attack alone does nothing.
@@ -672,8 +671,6 @@ public class Player : ActorCore
         }
         else if (col.tag == "Boss1Trigger") // Triggers for the 1st Boss encounter. Cutscene Auto-Controller
         {
-            Vector3 FurtherestPosition = transform.position;
-
             GameObject[] players = GameObject.FindGameObjectsWithTag("Player");
 
             foreach (GameObject obj in players)

@@ -46,7 +46,6 @@ public class ProyectileScript : MonoBehaviour
         {
             // Only PlayerAttackColliders-layer colliders reach here, and each must carry an
             // Attack. Loadout attacks pass through without launching.
-            var hit = col.gameObject.GetComponent<Attack>();
             //Attack type loadout is not colliding with projectiles
             //bug fix for special attacks that aren't supposed to launch projectiles
             if (col.gameObject.GetComponent<Attack>().AttackType != Helper.AttackType.Loadout)

@@ -45,8 +45,6 @@ public class TimerUI : MonoBehaviour{
         // Stores the values from the last Update, not the exact time of this call.
         playerManager.SetLevelCompletionTime(minutes, seconds);
 
-        playerManager.SetLevelCompletionTime(minutes, seconds);
-
         PlayerManager.RemoveAllPlayers();
     }
 }
