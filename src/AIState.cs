@@ -171,23 +171,23 @@ public class AIState:MonoBehaviour
     #region General Logic
     protected bool AlignWithPlayer(Vector3 Target)
     {
-        Vector3 MonsterTransform = OwnerGameObject.transform.position;
+        Vector3 MonsterPosition = OwnerGameObject.transform.position;
 
-        if ((Target.x > MonsterTransform.x && OwnerGameObject.transform.eulerAngles.y != 180) ||
-                    (Target.x < MonsterTransform.x && OwnerGameObject.transform.eulerAngles.y == 180))
+        if ((Target.x > MonsterPosition.x && OwnerGameObject.transform.eulerAngles.y != 180) ||
+                    (Target.x < MonsterPosition.x && OwnerGameObject.transform.eulerAngles.y == 180))
         {
             SpinObject(OwnerGameObject.transform);
         }
 
         // Counts as aligned within 0.5 units on Z; otherwise steps toward the target on Z only and
         // reports not aligned.
-        if (-0.5 < Target.z - MonsterTransform.z && Target.z - MonsterTransform.z < 0.5)    //Z is basically '0'.
+        if (-0.5 < Target.z - MonsterPosition.z && Target.z - MonsterPosition.z < 0.5)    //Z is basically '0'.
         {
             return true;
         }
         else
         {
-            Vector3 MoveToPlayerZ = (Target.z > MonsterTransform.z) ? Vector3.forward : Vector3.back;
+            Vector3 MoveToPlayerZ = (Target.z > MonsterPosition.z) ? Vector3.forward : Vector3.back;
             float attackDirectionZ = OwnerGameObject.transform.position.z + MoveToPlayerZ.z * Time.deltaTime * SpeedZ;
             OwnerRigidbody.MovePosition(new Vector3(OwnerGameObject.transform.position.x,
                                                     OwnerGameObject.transform.position.y,

@@ -192,16 +192,16 @@ public abstract class ActorCore : MonoBehaviour
         // from the hit. The upward VelocityChange ignores mass, while the sideways Impulse is
         // scaled by it.
         bool favorLeft = gameObject.transform.position.x > HitDirection;
-        Rigidbody tempRB = gameObject.GetComponent<Rigidbody>();
+        Rigidbody body = gameObject.GetComponent<Rigidbody>();
         if (favorLeft)
         {
-            tempRB.AddForce(Vector3.up * 8f, ForceMode.VelocityChange);
-            tempRB.AddForce(Vector3.right * 10f, ForceMode.Impulse);
+            body.AddForce(Vector3.up * 8f, ForceMode.VelocityChange);
+            body.AddForce(Vector3.right * 10f, ForceMode.Impulse);
         }
         else
         {
-            tempRB.AddForce(Vector3.up * 8f, ForceMode.VelocityChange);
-            tempRB.AddForce(Vector3.left * 10f, ForceMode.Impulse);
+            body.AddForce(Vector3.up * 8f, ForceMode.VelocityChange);
+            body.AddForce(Vector3.left * 10f, ForceMode.Impulse);
         }
 
         StateMachineComponent.ChangeState(DeathState);
@@ -258,10 +258,10 @@ public abstract class ActorCore : MonoBehaviour
         // This sets GoingRight on the prefab asset itself, so the clone starts with the actor's
         // facing when its Start reads it.
         prefabAttack.GetComponent<Attack>().GoingRight = LookingRight;
-        GameObject proyectileAttackTemp = Instantiate(prefabAttack);
+        GameObject proyectileClone = Instantiate(prefabAttack);
         // Start has not run yet, so the projectile's Start sees this position.
-        proyectileAttackTemp.transform.position = this.transform.position;
-        Attack proyectileLocalCloneAttack = proyectileAttackTemp.GetComponent<Attack>();
-        proyectileLocalCloneAttack.CloneAttack(attackValues);
+        proyectileClone.transform.position = this.transform.position;
+        Attack proyectileCloneAttack = proyectileClone.GetComponent<Attack>();
+        proyectileCloneAttack.CloneAttack(attackValues);
     }
 }
